@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace PERLS.Components
 {
-    [XamlFilePath("Components/ListItem.xaml")]
     public partial class ListItem : ItemView
     {
         /// <summary>

@@ -9,7 +9,6 @@ using Application = Xamarin.Forms.Application;
 
 namespace PERLS.Pages
 {
-    [XamlFilePath("Pages/AuthenticatePage.xaml")]
     public partial class AuthenticatePage : BasePage
     {
         public AuthenticatePage(LoginViewModel viewModel)

@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace PERLS.Pages
 {
-    [XamlFilePath("Pages/BadgesPage.xaml")]
     public partial class BadgesPage : BasePage
     {
         public BadgesPage()

@@ -5,7 +5,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 namespace PERLS.Pages
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class InsightsPage : BasePage
     {
         void InitializeComponent()
@@ -31,7 +30,7 @@ namespace PERLS.Pages
 
             var reminderButton = new Button
             {
-                Margin = (Thickness)GetResource("Space"),
+                Margin = new Thickness((double)GetResource("Space")),
             };
             reminderButton.SetBinding(Button.CommandProperty, nameof(LearnerStatsViewModel.SetGoalReminderCommand));
             reminderButton.ImageSource = "alarm";
@@ -67,7 +66,7 @@ namespace PERLS.Pages
 
             var goalDetailsButton = new Button
             {
-                Margin = (Thickness)GetResource("Space"),
+                Margin = new Thickness((double)GetResource("Space")),
             };
             goalDetailsButton.SetBinding(Button.CommandProperty, nameof(LearnerStatsViewModel.ViewGoalDetailsCommand));
             goalDetailsButton.ImageSource = "insights";
@@ -84,7 +83,7 @@ namespace PERLS.Pages
 
             var customGoalsButton = new Button
             {
-                Margin = (Thickness)GetResource("Space"),
+                Margin = new Thickness((double)GetResource("Space")),
             };
             customGoalsButton.SetBinding(Button.CommandProperty, nameof(LearnerStatsViewModel.ViewCustomGoalsCommand));
             customGoalsButton.ImageSource = "custom_goals";
@@ -135,6 +134,20 @@ namespace PERLS.Pages
             }
 
             return Application.Current.Resources[key];
+        }
+
+        static object CreateGoalView() => new GoalCardTemplate().LoadDataTemplate();
+
+        static object CreateStatView()
+        {
+            var count = new Label { FontAttributes = FontAttributes.Bold, FontSize = 32 };
+            count.SetBinding(Label.TextProperty, "Count");
+            var label = new Label();
+            label.SetDynamicResource(StyleProperty, "CaptionStyle");
+            label.SetBinding(Label.TextProperty, "Label");
+            var stat = new StackLayout { Padding = (double)Application.Current.Resources["Space"], Children = { count, label } };
+            FlexLayout.SetBasis(stat, new FlexBasis(0.5f, true));
+            return stat;
         }
 
         static string Translate(string key)

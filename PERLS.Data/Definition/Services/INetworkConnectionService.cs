@@ -1,0 +1,7 @@
+namespace PERLS.Data.Definition.Services
+{
+    public interface INetworkConnectionService
+    {
+        object AuthStrategy { get; }
+    }
+}

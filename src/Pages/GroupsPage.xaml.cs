@@ -1,0 +1,18 @@
+using PERLS.Data.ViewModels;
+using Xamarin.Forms.Xaml;
+
+namespace PERLS.Pages
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class GroupsPage : BasePage
+    {
+        public GroupsPage() => InitializeComponent();
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            Collection.SelectedItem = null;
+            (BindingContext as ListViewModel)?.Refresh();
+        }
+    }
+}
