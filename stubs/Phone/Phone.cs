@@ -70,7 +70,7 @@ namespace Phone
             }
             catch (Exception error)
             {
-                Console.WriteLine("ERROR " + error);
+                Console.WriteLine("ERROR " + (error.InnerException ?? error).Message);
             }
         }
 
@@ -117,7 +117,7 @@ namespace Phone
             switch (dialog)
             {
                 case AlertArguments alert:
-                    Console.WriteLine($"?? {alert.Title}: {alert.Message} [{alert.Accept}] [{alert.Cancel}]");
+                    Console.WriteLine($"?? {alert.Title}: {alert.Message} {(alert.Accept == null ? null : $"[{alert.Accept}] ")}[{alert.Cancel}]");
                     break;
                 case PromptArguments prompt:
                     Console.WriteLine($"?? {prompt.Title}: {prompt.Message} [{prompt.Accept}] [{prompt.Cancel}]");
@@ -245,11 +245,16 @@ namespace Phone
         {
             var all = Visible(element).OfType<VisualElement>().ToList();
             all.ForEach(view => view.IsPlatformEnabled = true);
-            ((VisualElement)element).Layout(bounds);
-            foreach (var view in items.Keys.Where(all.Contains))
+
+            // Two passes, as a device's renderer makes: flex layouts measure their children from the first.
+            for (var pass = 0; pass < 2; pass++)
             {
-                var width = items[view].Owner.Width > 0 ? items[view].Owner.Width : bounds.Width;
-                view.Layout(new Rectangle(0, 0, width, view.Measure(width, double.PositiveInfinity).Request.Height));
+                ((VisualElement)element).Layout(bounds);
+                foreach (var view in items.Keys.Where(all.Contains))
+                {
+                    var width = items[view].Owner.Width > 0 ? items[view].Owner.Width : bounds.Width;
+                    view.Layout(new Rectangle(0, 0, width, view.Measure(width, double.PositiveInfinity).Request.Height));
+                }
             }
         }
 
