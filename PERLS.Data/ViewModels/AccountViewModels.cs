@@ -129,6 +129,7 @@ namespace PERLS.Data.ViewModels
         public CertificateViewModel(Certificate certificate)
         {
             this.certificate = certificate;
+            Title = certificate.Item;
             DownloadAndShareCertificateCommand = new Command(async () =>
             {
                 IsLoading = true;
