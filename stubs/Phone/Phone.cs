@@ -31,7 +31,6 @@ namespace Phone
         {
             MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, (page, args) => dialog = args);
             MessagingCenter.Subscribe<Page, PromptArguments>(this, Page.PromptSignalName, (page, args) => dialog = args);
-            MessagingCenter.Subscribe<Page, ActionSheetArguments>(this, Page.ActionSheetSignalName, (page, args) => dialog = args);
         }
 
         public bool IsInvokeRequired => false;
@@ -103,10 +102,7 @@ namespace Phone
                 }
             }
 
-            foreach (var text in Texts(page))
-            {
-                Console.WriteLine(text);
-            }
+            Texts(page).ToList().ForEach(Console.WriteLine);
 
             foreach (var popup in PopupNavigation.Instance.PopupStack)
             {
@@ -122,9 +118,6 @@ namespace Phone
                 case PromptArguments prompt:
                     Console.WriteLine($"?? {prompt.Title}: {prompt.Message} [{prompt.Accept}] [{prompt.Cancel}]");
                     break;
-                case ActionSheetArguments sheet:
-                    Console.WriteLine($"?? {sheet.Title}: {string.Join(" ", sheet.Buttons.Select(button => $"[{button}]"))} [{sheet.Cancel}]");
-                    break;
             }
         }
 
@@ -139,9 +132,6 @@ namespace Phone
                     break;
                 case PromptArguments prompt:
                     prompt.SetResult(line == prompt.Cancel ? null : line);
-                    break;
-                case ActionSheetArguments sheet:
-                    sheet.SetResult(line);
                     break;
             }
         }
