@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Input;
 using Float.Core.Net;
-using PERLS.Data.Definition;
 using PERLS.Data.ViewModels.Blocks;
 using Xamarin.Forms;
 

@@ -1,7 +1,6 @@
 // Stand-in for the phone that hosts the app: Xamarin.Forms' platform services, a screen printed as
 // text, alerts and prompts answered by the next input line, and the phone's commands (see README).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -10,7 +9,6 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
-using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
 using SkiaSharp;
 using SkiaSharp.Views.Forms;
