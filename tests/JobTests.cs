@@ -40,6 +40,7 @@ namespace Tests
             using var session = new Session();
             Assert.Contains("OPEN http://localhost:8080/node/c1", session.Run("tap Start"));
             Assert.Contains("OPEN http://localhost:8080/node/q1", session.Run("tap Map Reading"));
+            Assert.Contains("OPEN http://localhost:8080/node/q1", session.Run("tap Map Reading"));
             Assert.Contains("Your team asked for it.", session.Run("tap info_alt"));
             Assert.DoesNotContain("-- popup", session.Run("tap close"));
             Assert.Contains("Map Reading Quiz", session.Run("tab me/history"));
@@ -56,6 +57,7 @@ namespace Tests
         {
             using var session = new Session(data => data["flags"]["new_dashboard"] = true);
             Assert.Contains("OPEN http://localhost:8080/new", session.Run("tap New courses"));
+            Assert.Contains("OPEN http://localhost:8080/node/q1", session.Run("tap Map Reading"));
             Assert.Contains("OPEN http://localhost:8080/node/q1", session.Run("tap Map Reading"));
             Assert.Contains("Map Reading Quiz", session.Run("tab me/history"));
         }
@@ -82,6 +84,8 @@ namespace Tests
             using var session = new Session();
             Assert.Contains("* (http://localhost:8080/badges/first.png) | First Steps", session.Run("tab me/badges"));
             Assert.Contains("?? Navigator: Passed the map reading quiz. [OK]", session.Run("tap Navigator"));
+            session.Run("OK", "tab me/notes", "tab me/badges");
+            Assert.Contains("?? Navigator: Passed the map reading quiz. [OK]", session.Run("tap Navigator"));
         }
 
         [Fact]
@@ -103,6 +107,7 @@ namespace Tests
             using var session = new Session();
             session.Run("tab dashboard/following");
             Assert.Contains("OPEN http://localhost:8080/topic/navigation", session.Run("tap Navigation"));
+            Assert.Contains("OPEN http://localhost:8080/topic/navigation", session.Run("tap Navigation"));
             session.Run("tab me/notes");
             Assert.Contains("OPEN http://localhost:8080/node/c2", session.Run("tap recovery"));
             var history = session.Run("tab me/history");
@@ -118,6 +123,7 @@ namespace Tests
             Assert.Contains("* Knot Tying Tip", found);
             Assert.Contains("[Make a suggestion]", found);
             Assert.Contains("OPEN http://localhost:8080/node/t1", session.Run("tap Knot"));
+            Assert.Contains("OPEN http://localhost:8080/node/t1", session.Run("tap Knot"));
             Assert.DoesNotContain("* ", session.Run("type welding"));
             session.Run("tap Make a suggestion", "Welding safety");
             Assert.Equal("Welding safety", (string)session.Data["suggestions"].Single());
@@ -130,6 +136,7 @@ namespace Tests
             var groups = session.Run("tab groups");
             Assert.Contains("* (http://localhost:8080/groups/medics.png) | Medics\n", groups);
             Assert.Contains("* (join) | Navigators", groups);
+            Assert.Contains("OPEN http://localhost:8080/group/navigators", session.Run("tap Navigators"));
             Assert.Contains("OPEN http://localhost:8080/group/navigators", session.Run("tap Navigators"));
         }
     }

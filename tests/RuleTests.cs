@@ -79,7 +79,10 @@ namespace Tests
             using var session = new Session();
             Assert.Contains("(bookmark_filled)", session.Run("tap bookmark"));
             Assert.Contains("Leadership Basics", session.Run("tab me/bookmarks"));
-            session.Run("tab dashboard/recommendations", "tap bookmark_filled");
+            session.Run("tab dashboard/recommendations");
+            var cleared = session.Run("tap bookmark_filled");
+            Assert.Contains("(bookmark)", cleared);
+            Assert.DoesNotContain("(bookmark_filled)", cleared);
             Assert.DoesNotContain("Leadership Basics", session.Run("tab me/bookmarks"));
         }
 

@@ -14,7 +14,13 @@ namespace PERLS.Data.ViewModels
     {
         public BadgesCollectionViewModel() : base(Strings.TabBadgesLabel, () => Provider.GetBadges().Select(badge => new BadgeViewModel(badge)))
         {
-            SelectBadgeCommand = new Command<BadgeViewModel>(badge => Page.DisplayAlert(badge.Label, badge.Description, Strings.OK));
+            SelectBadgeCommand = new Command<BadgeViewModel>(badge =>
+            {
+                if (badge != null)
+                {
+                    Page.DisplayAlert(badge.Label, badge.Description, Strings.OK);
+                }
+            });
             PropertyChanged += (sender, args) => OnItemsChanged(args, nameof(Badges));
         }
 

@@ -4,8 +4,16 @@ using Xamarin.Forms;
 
 namespace PERLS.Components
 {
+    /// <summary>
+    /// A collection view whose selection is cleared once handled, so the same item can be chosen again.
+    /// </summary>
     public class PERLSCollectionView : CollectionView
     {
+        protected override void OnSelectionChanged(SelectionChangedEventArgs args)
+        {
+            base.OnSelectionChanged(args);
+            SelectedItem = null;
+        }
     }
 
     /// <summary>

@@ -33,7 +33,7 @@ namespace PERLS.Components
         {
             var image = new CachedImage { Source = "bookmark" };
             var bookmarked = new DataTrigger(typeof(CachedImage)) { Binding = new Binding("IsBookmarked"), Value = true };
-            bookmarked.Setters.Add(new Setter { Property = Image.SourceProperty, Value = "bookmark_filled" });
+            bookmarked.Setters.Add(new Setter { Property = Image.SourceProperty, Value = ImageSource.FromFile("bookmark_filled") });
             image.Triggers.Add(bookmarked);
             var tap = new TapGestureRecognizer();
             tap.SetBinding(TapGestureRecognizer.CommandProperty, "ToggleCommand");

@@ -11,7 +11,6 @@ namespace PERLS.Pages
         protected override void OnAppearing()
         {
             base.OnAppearing();
-            Collection.SelectedItem = null;
             (BindingContext as ListViewModel)?.Refresh();
         }
     }
