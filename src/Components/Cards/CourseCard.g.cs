@@ -51,9 +51,10 @@ namespace PERLS.Components.Cards {
 
             // Define a paint object
             using (SkiaSharp.SKPaint paint = new SkiaSharp.SKPaint())
+            // Create the Gradient
+            using (SkiaSharp.SKShader shader = SkiaSharp.SKShader.CreateLinearGradient (new SkiaSharp.SKPoint (0, 0), new SkiaSharp.SKPoint (0, info.Height), colors, sweepGradientTileMode))
             {
-                // Create the Gradient
-                paint.Shader = SkiaSharp.SKShader.CreateLinearGradient (new SkiaSharp.SKPoint (0, 0), new SkiaSharp.SKPoint (0, info.Height), colors, sweepGradientTileMode);
+                paint.Shader = shader;
         
                 // Draw a rectangle that fills the image
                 canvas.DrawRect(info.Rect, paint);
