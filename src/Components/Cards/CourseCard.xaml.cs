@@ -47,12 +47,12 @@ namespace PERLS.Components.Cards {
             };
         
             // Tile mode for the gradient
-            SkiaSharp.SKShaderTileMode sweepGradientTileMode = SkiaSharp.SKShaderTileMode.Clamp;
+            SkiaSharp.SKShaderTileMode tileMode = SkiaSharp.SKShaderTileMode.Clamp;
 
             // Define a paint object
             using (SkiaSharp.SKPaint paint = new SkiaSharp.SKPaint())
             // Create the Gradient
-            using (SkiaSharp.SKShader shader = SkiaSharp.SKShader.CreateLinearGradient (new SkiaSharp.SKPoint (0, 0), new SkiaSharp.SKPoint (0, info.Height), colors, sweepGradientTileMode))
+            using (SkiaSharp.SKShader shader = SkiaSharp.SKShader.CreateLinearGradient (new SkiaSharp.SKPoint (0, 0), new SkiaSharp.SKPoint (0, info.Height), colors, tileMode))
             {
                 paint.Shader = shader;
         
