@@ -39,7 +39,7 @@ namespace PERLS.Pages {
                 VisualStateManager.GetVisualStateGroups(grid).Add(stateGroup);
 
                 var frame = new Frame { Padding = new Thickness(0) };
-                frame.SetValue(AndroidSpecific.VisualElement.ElevationProperty, (float?)5f);
+                frame.SetValue(AndroidSpecific.VisualElement.ElevationProperty, 5f);
                 frame.SetValue(IOSSpecific.VisualElement.IsShadowEnabledProperty, true);
                 frame.SetValue(IOSSpecific.VisualElement.ShadowColorProperty, new Color(0, 0, 0, 0.8));
                 frame.SetValue(IOSSpecific.VisualElement.ShadowOffsetProperty, new Size(0, 2));

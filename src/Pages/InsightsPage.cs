@@ -153,7 +153,7 @@ namespace PERLS.Pages
         static string Translate(string key)
         {
             // Reuses the XAML translate markup extension from code, with no service provider.
-            return (string)((IMarkupExtension)new TranslateExtension { Text = key }).ProvideValue(null);
+            return (string)new TranslateExtension { Text = key }.ProvideValue(null);
         }
     }
 }
