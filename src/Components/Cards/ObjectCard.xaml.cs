@@ -36,7 +36,7 @@ namespace PERLS.Components.Cards
             }
             else
             {
-                if (Device.RuntimePlatform == "iOS")
+                if (Device.RuntimePlatform == Device.iOS)
                 {
                     // On iOS, reset to the top before locking scrolling so a card scrolled in
                     // landscape is not left offset once scrolling is disabled.
